@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Same fields as JSON_Map_Native, apart from Position.
+/// </summary>
+public class MapData_Native : MonoBehaviour
+{
+    public string Speed;
+
+    public string PrefabName;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no fields or methods, so the component adds no behavior.
+/// </summary>
+public class TouchManager : MonoBehaviour
+{
+}
