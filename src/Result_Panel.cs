@@ -92,7 +92,7 @@ public class Result_Panel : MonoBehaviour
         Singleton<GameSoundManager>.Instance.SoundStopAll();
         Singleton<GameSoundManager>.Instance.PlayBGM();
 
-        if (Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.MainPlay)
+        if (Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
         {
 
             Singleton<AdmobManager>.Instance.ShowBanner();
@@ -271,7 +271,7 @@ public class Result_Panel : MonoBehaviour
 
                 Singleton<NetworkManager>.Instance.IsViewLoading = true;
 
-                if (Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.MainPlay)
+                if (Singleton<GameStartManager>.Instance.CurrentGameStartType == GameStartManager.GameStartType.Online)
                 {
 
                 }

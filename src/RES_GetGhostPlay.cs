@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class RES_GetGhostPlay
+{
+    public List<string> NickNameList;
+}
