@@ -153,7 +153,8 @@ namespace UniRx
             var task = start();
             return Engine.AddTicker(() =>
             {
-                if (!task.IsCompleted) return true;
+                // A frame waits a little for the answer, as a device's frames take real time.
+                if (!((IAsyncResult)task).AsyncWaitHandle.WaitOne(20)) return true;
                 if (task.IsFaulted) o.OnError(task.Exception.GetBaseException());
                 else if (error(task.Result) != null) o.OnError(new Exception(error(task.Result)));
                 else o.OnNext(task.Result);

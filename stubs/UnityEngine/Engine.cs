@@ -154,7 +154,7 @@ namespace UnityStub
             tickers.RemoveAll(t => t.removed);
         }
 
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             if (e is TargetInvocationException { InnerException: not null } tie) e = tie.InnerException;
             Errors.Add(e);

@@ -142,8 +142,8 @@ namespace UnityEngine
             this.url = url;
             try
             {
-                var uri = new Uri(url);
-                bytes = uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : http.GetByteArrayAsync(uri).GetAwaiter().GetResult();
+                bytes = url.StartsWith("file://") ? File.ReadAllBytes("/" + url.Substring(7).TrimStart('/'))
+                    : http.GetByteArrayAsync(url).GetAwaiter().GetResult();
             }
             catch (Exception e) { error = e.Message; }
         }
