@@ -22,9 +22,17 @@ public static class Player
         int index = 0;
         int bracket = typeName.IndexOf('[');
         if (bracket > 0) { index = int.Parse(typeName.Substring(bracket + 1).TrimEnd(']')); typeName = typeName.Substring(0, bracket); }
-        var targets = Engine.Objects.Where(o => o.activeInHierarchy)
+        // Show and SetActive also reach a hidden panel, as the menu's buttons that open it do.
+        bool opens = methodName == "Show" || methodName == "SetActive";
+        var targets = Engine.Objects.Where(o => o.activeInHierarchy || opens)
             .SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(c => c.GetType().Name == typeName).ToList();
         if (targets.Count <= index) return "refused: no active " + typeName;
+        if (methodName == "SetActive")
+        {
+            targets[index].gameObject.SetActive(arg == null || bool.Parse(arg));
+            Engine.Step(Frame);
+            return "ok";
+        }
         var component = targets[index];
         var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
@@ -81,13 +89,13 @@ public static class Player
         while (Time.time < gameEnd - 1e-4f && Time.unscaledTime < realEnd - 1e-4f && !Application.quitRequested) Engine.Step(Frame);
     }
 
-    static readonly string[] panelWords = { "Panel", "PopUp", "Pause", "Main_", "Tutorial", "Version", "Loading", "Result", "Button_Retry", "Button_Main_Center" };
+    static readonly string[] panelWords = { "NotiIcon", "Panel", "PopUp", "Pause", "Main_", "Tutorial", "Version", "Loading", "Result", "Button_Retry", "Button_Main_Center" };
 
     /// <summary>The active panels with their texts, then the board.</summary>
     public static List<string> Show()
     {
         var lines = new List<string> { "scene: " + Engine.ActiveScene };
-        foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy && panelWords.Any(w => o.name.Contains(w)) && !o.name.StartsWith("Item_")
+        foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy && (o.name == "Main" || panelWords.Any(w => o.name.Contains(w))) && !o.name.StartsWith("Item_")
                      && o.GetComponents<MonoBehaviour>().All(c => !c.GetType().BaseType.IsGenericType) && GameObject.Find("Legacy")?.transform != o.transform.parent))
         {
             var texts = Texts(o).Where(t => t.text.Length > 0).Select(t => t.name + "=" + t.text);

@@ -136,7 +136,8 @@ public static class Scenes
         setter.Top = setter.transform.Find("Top");
         setter.TopAnchor = Child(setter.transform, "TopAnchor").transform;
         setter.TopAnchor.position = new Vector3(0, TopY + 1, 0);
-        var line = gamePlay.gameOverLine = Make<GameOverLine>("GameOverLine", gamePlay.transform);
+        // Under the play UI, so each round switches the line on again and OnEnable clears IsOver.
+        var line = gamePlay.gameOverLine = Make<GameOverLine>("GameOverLine", gamePlayUI.transform);
         line.transform.position = new Vector3(0, -4.2f, 0);
         var trigger = line.gameObject.AddComponent<BoxCollider2D>();
         trigger.isTrigger = true;
@@ -202,6 +203,8 @@ public static class Scenes
         var login = Make<Button_GoogleLogin>("Button_GoogleLogin", main.Main_Panel.transform);
         Make<Button_CrossPromotion>("Button_CrossPromotion", main.Main_Panel.transform);
         Make<InputField_SetNickName>("InputField_NickName", main.Main_Panel.transform);
+        foreach (var t in new[] { typeof(Button_Help), typeof(Button_Rate), typeof(Button_Share), typeof(Button_FreeGold), typeof(Button_Start_Offline) })
+            Add(Child(main.Main_Panel.transform, t.Name), t);
         foreach (var t in new[] { typeof(GameScoreManager), typeof(IRVManager), typeof(AdsMediation), typeof(AdmobManager), typeof(FirebaseGoogleLoginManager) })
             Add(new GameObject(t.Name), t);
 
