@@ -43,17 +43,27 @@ namespace EnhancedUI.EnhancedScroller
 
     public class EnhancedScroller : MonoBehaviour
     {
-        public IEnhancedScrollerDelegate Delegate { get; set; }
+        IEnhancedScrollerDelegate scrollerDelegate;
+        bool reload;
         readonly List<EnhancedScrollerCellView> active = new List<EnhancedScrollerCellView>();
         readonly List<EnhancedScrollerCellView> recycled = new List<EnhancedScrollerCellView>();
-        bool ready;
 
-        public void Awake_Force() => ready = true;
+        /// <summary>A new delegate has its cells listed at the next frame.</summary>
+        public IEnhancedScrollerDelegate Delegate { get => scrollerDelegate; set { scrollerDelegate = value; reload = true; } }
+
+        /// <summary>The stand-in has nothing to prepare.</summary>
+        public void Awake_Force() { }
+
+        void Update()
+        {
+            if (reload) ReloadData();
+        }
 
         /// <summary>Recycles the cells shown, then asks the delegate for each cell in order.</summary>
         public void ReloadData()
         {
-            if (!ready || Delegate == null) return;
+            reload = false;
+            if (Delegate == null) return;
             foreach (var c in active.Where(c => c != null)) { c.gameObject.SetActive(false); recycled.Add(c); }
             active.Clear();
             int n = Delegate.GetNumberOfCells(this);
