@@ -1,8 +1,8 @@
 // Plain stand-ins for outside services that are not rebuilt: Unity Ads (ready once initialized;
-// Show answers Finished, as after a watched video), AdMob (ads load at once and show nothing),
-// Firebase Analytics and Google Universal Analytics (events printed), Internet Reachability
-// Verifier (holds its status), and the imported packages whose types the scripts never use
-// (an empty namespace each, with a marker that makes the namespace visible).
+// Show answers Finished, as after a watched video), AdMob (ads load at once; an interstitial is
+// shown once per load), Firebase Analytics and Google Universal Analytics (events printed),
+// Internet Reachability Verifier (holds its status), and the imported packages whose types the
+// scripts never use (an empty namespace each, with a marker that makes the namespace visible).
 using System;
 using UnityEngine;
 
@@ -83,6 +83,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             if (!loaded) return;
+            loaded = false;
             ShownCount++;
             Console.WriteLine("[AdMob] interstitial shown");
             Opened();
