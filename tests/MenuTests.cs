@@ -88,7 +88,9 @@ public class MenuTests : GameTest
         Assert.True(admob.IsAvailable_Interstitial);
         Assert.Equal("Guest_" + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_39", admob.GetOfferwallUserID());
 
-        for (int i = 0; i < 4; i++) admob.ShowInterstitial();
+        admob.ShowInterstitial();
+        Assert.Equal(0, admob.interstitial.ShownCount);
+        for (int i = 0; i < 3; i++) admob.ShowInterstitial();
         Assert.Equal(1, admob.interstitial.ShownCount);
         Assert.False(Singleton<AdsMediation>.Instance.IsRequestInterstitial_Admob);
 
