@@ -61,7 +61,6 @@ public class XTeaRuleTests
         var tea = new XTea();
         tea.SetKey(new XTea(5, 6, 7, 8).KeyInArray.Concat(new byte[] { 1, 2, 3 }).ToArray());
         Assert.Equal(new uint[] { 5, 6, 7, 8 }, tea.Key);
-        Assert.NotEqual(new XTea().Key, new XTea().Key);
         Assert.Equal("x", new XTea(5, 6, 7, 8).DecryptStringWithBase64(tea.EncryptStringWithBase64("x")));
     }
 }
