@@ -220,6 +220,7 @@ public static class Scenes
         Make<Item_Dove>("Item_Dove_101", main.main_Shop_Panel.transform);
         Make<Item_Tree>("Item_Tree_102", main.main_Shop_Panel.transform);
         Make<Item_Symbol>("Item_Symbol_1", main.main_Shop_Panel.transform);
+        var photo = Make<SharePhoto>("SharePhoto", main.share_PanelPopUp.transform);
         BuildLegacy();
 
         foreach (var root in Engine.Objects.Where(o => o.transform.parent == null).ToList()) FillAll(root);
@@ -237,7 +238,7 @@ public static class Scenes
             main.main_FreeGold, main.main_Help_Panel, main.main_Character_Panel, main.result_SetNickName_Panel, back.main_Exit_Panel,
             network.NetworkLost.transform, promotion.PopUp_CrossPromotion_Normal, promotion.PopUp_CrossPromotion_Rewarded.transform, gamePlay.gamePauseUI, gamePlay.tutorialManager.GameTutorial_in_1.transform,
             gamePlay.tutorialManager.GameTutorial_in_2.transform, arrow.BallArrow.transform, arrow.StartPoint.transform, gamePlay.button_SpeedUp.Button.transform,
-            login.LoginOn.transform, main.Main_Tutorial_Panel.transform);
+            login.LoginOn.transform, main.Main_Tutorial_Panel.transform, photo);
         gamePlayUI.SetActive(false);
 
         BuildPools(main);

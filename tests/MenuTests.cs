@@ -197,6 +197,12 @@ public class MenuTests : GameTest
         Click("Share_PanelPopUp.Hide");
         Click("Button_Share.Click_Share");
         Assert.True(Main.share_PanelPopUp.gameObject.activeSelf);
+        var photo = Main.share_PanelPopUp.transform.Find("SharePhoto").GetComponent<SharePhoto>();
+        photo.SetImg();
+        Engine.Step(Player.Frame);
+        Assert.False(photo.gameObject.activeSelf);
+        Player.Wait(0.1f);
+        Assert.True(photo.gameObject.activeSelf);
     }
 
     // Job 18: the back key closes the top popup, else toggles the exit panel; Exit quits.
