@@ -133,7 +133,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
     }
 
     public class Transform : Component, IEnumerable
@@ -188,7 +187,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { set => lr = Quaternion.Euler(value); }
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)

@@ -122,12 +122,6 @@ namespace UnityStub
             keysDown.Clear();
         }
 
-        /// <summary>Runs frames of step seconds until the given game seconds have passed.</summary>
-        public static void Run(float seconds, float step = 1f / 60f)
-        {
-            for (float t = 0; t < seconds - 1e-6f; t += step) Step(step);
-        }
-
         public static void PressKey(KeyCode key) => keysDown.Add(key);
 
         static void RunBehaviours(string message)
@@ -392,7 +386,7 @@ namespace UnityStub
         internal static void StopCoroutines(MonoBehaviour owner, string name)
         {
             foreach (var co in coroutines)
-                if (co.owner == owner && (name == null || co.name == name)) co.done = true;
+                if (co.owner == owner && co.name == name) co.done = true;
         }
 
         static void Advance(Coroutine co)
