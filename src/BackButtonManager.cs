@@ -89,7 +89,7 @@ public class BackButtonManager : Singleton<BackButtonManager>
         // Hiding pause does not return, so the checks below still run in the same press.
         if (GamePlay.Instance.gamePauseUI.gameObject.activeSelf)
         {
-            GamePlay.Instance.gamePauseUI.Hide();
+            GamePlay.Instance.gamePauseUI.Click_Continue();
         }
 
         if (Main.Instance.result_Panel.gameObject.activeSelf)

@@ -15,7 +15,7 @@ public class Button_CrossPromotion : MonoBehaviour
 
     void OnEnable()
     {
-        
+        Show();
     }
 
     /// <summary>

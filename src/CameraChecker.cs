@@ -29,10 +29,10 @@ public class CameraChecker : Singleton<CameraChecker>
 
 	public void CheckCameraPosition()
 	{
-		int high = 0;
+		int high = 10;
 		bool isBlock = false;
 		// Scans 10 rows at 0.5 spacing with 6 columns per row. high is the first row with no
-		// block, so the scan stops at the first open row.
+		// block, so the scan stops at the first open row; with no open row all 10 count.
 		for (int i = 0; i < 10; i++)
 		{
 			isBlock = false;
@@ -62,7 +62,6 @@ public class CameraChecker : Singleton<CameraChecker>
 
 			if (!isBlock)
 			{
-				// If all 10 rows hold blocks, high stays 0 and the camera does not move.
 				high = i;
 				break;
 			}

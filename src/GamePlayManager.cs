@@ -120,6 +120,7 @@ public class GamePlayManager : MonoBehaviour
 
             CurrentMakeLine = Main.Instance.result_Panel.SaveMakeLine-1;
             Singleton<GameScoreManager>.Instance.currentScore = CurrentMakeLine-1;
+            Singleton<GameScoreManager>.Instance.SetText();
             for (int i = 0; i < Singleton<GameScoreManager>.Instance.currentScore + 0; i++)
             {
                 MakeBall();

@@ -28,6 +28,7 @@ public class Game_Pause : MonoBehaviour {
         this.gameObject.SetActive(false);
         Singleton<GameSoundManager>.Instance.PlayClick();
         Singleton<GameStartManager>.Instance.ResetGame();
+        GamePlay.Instance.touchManager.gameObject.SetActive(true);
         try {
             Singleton<AdmobManager>.Instance.ShowInterstitial();
         } catch(System.Exception e) {

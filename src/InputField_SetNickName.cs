@@ -7,6 +7,8 @@ using System.Text.RegularExpressions;
 
 public class InputField_SetNickName : MonoBehaviour {
 
+	string sentNickName;
+
 	public void OnEnable() {
 		GetComponent< InputField >().text = InstantDeviceID.Instance.GetNickName();
 	}
@@ -44,6 +46,7 @@ public class InputField_SetNickName : MonoBehaviour {
 		}
 
 		if( IsRegist ) {
+			sentNickName = nickName;
 			Protocol_RegistNickName.Request( new System.Action<ResponseCode, string>( Protocol_RegistNickName_Complete ), nickName );	
 		} else {
 			GetComponent< InputField >().text = InstantDeviceID.Instance.GetNickName();
@@ -54,8 +57,7 @@ public class InputField_SetNickName : MonoBehaviour {
 		if( rCode == ResponseCode.Success ) {
 			RES_RegistNickName _data = JsonReader.Deserialize<RES_RegistNickName>( rDataStr );
 
-			// The field's text is stored on success, not the nickName variable that was sent.
-			InstantDeviceID.Instance.SetNickName( GetComponent< InputField >().text );
+			InstantDeviceID.Instance.SetNickName( sentNickName );
 		} else if( rCode == ResponseCode.Fail ) {
 		}
 	}

@@ -11,6 +11,10 @@ public class Result_Comment_1_Panel : MonoBehaviour
 
     public void Show()
     {
+        if (PlayerPrefs.GetInt("SetComment_1") == 0)
+        {
+            gameObject.SetActive(true);
+        }
     }
     
 

@@ -5,6 +5,10 @@ public class Result_Comment_2_Panel : MonoBehaviour
 {
     public void Show(bool isForce)
 	{
+        if (isForce || PlayerPrefs.GetInt("SetComment_2") == 0)
+        {
+            gameObject.SetActive(true);
+        }
 	}
 
     public void Hide()

@@ -113,6 +113,7 @@ public class Result_Panel : MonoBehaviour
             
             // SetInfo must run before PlayHoneyBox because the coroutine reads openItemCount and
             // the honey text.
+            Main.Instance.share_PanelPopUp.Show();
             SetInfo();
 
             PlayHoneyBox();
@@ -232,6 +233,7 @@ public class Result_Panel : MonoBehaviour
             totalDiamond += Random.Range(int.Parse(GamePlay.Instance.gameBalanceManager.resultCoinBox[1]), int.Parse(GamePlay.Instance.gameBalanceManager.resultCoinBox[2]));
         }
 
+        Singleton<LocalDataManager>.Instance.SetCoin(Singleton<LocalDataManager>.Instance.GetCoin() + totalDiamond);
         Main.Instance.main_RewardGold.Show(Main_RewardGold.GetType.Honey, totalDiamond);
     }
 

@@ -63,17 +63,20 @@ public class LegacyTests : GameTest
     public void CameraHelpers()
     {
         var checker = Find<CameraChecker>();
-        foreach (var y in new[] { 0f, 0.5f })
+        foreach (var (rows, y) in new[] { (2, 1f), (10, 6f) })
         {
-            var block = new GameObject("Block_" + y);
-            block.transform.position = new Vector3(-1.5f, y, 5);
-            block.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1);
+            for (int row = 0; row < rows; row++)
+            {
+                var block = new GameObject("Block_" + row);
+                block.transform.position = new Vector3(-1.5f, row * 0.5f, 5);
+                block.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1);
+            }
+            checker.mCamera.transform.position = new Vector3(0, 0, -10);
+            checker.CheckCameraPosition();
+            Player.Wait(0.6f);
+            Assert.Equal(y, checker.cameraMovePos.localPosition.y, 3);
         }
-        checker.mCamera.transform.position = new Vector3(0, 0, -10);
-        checker.CheckCameraPosition();
-        Player.Wait(0.6f);
-        Assert.Equal(1f, checker.cameraMovePos.localPosition.y, 3);
-        Assert.Equal(-15f, checker.mCamera.transform.localPosition.z, 3);
+        Assert.Equal(-20f, checker.mCamera.transform.localPosition.z, 3);
 
         var follow = Find<CameraFollow>();
         follow.target.position = new Vector3(10, 0, 0);

@@ -121,16 +121,17 @@ public class MenuTests : GameTest
     [Fact]
     public void NicknameIsRegistered()
     {
-        string name = "N" + Guid.NewGuid().ToString("N").Substring(0, 7);
-        Assert.Equal("ok", Player.Type("InputField_NickName", name));
+        string name = "N" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Assert.Equal("ok", Player.Type("InputField_NickName", name + "2345"));
         Click("InputField_SetNickName.EndEdit");
         WaitUntil(() => Singleton<InstantDeviceID>.Instance.GetNickName() == name, 5);
 
         Main.result_SetNickName_Panel.Show();
-        Main.result_SetNickName_Panel.inputField_SetNickName.text = name + "x";
+        name = name.Substring(1) + "x";
+        Main.result_SetNickName_Panel.inputField_SetNickName.text = name;
         Click("Result_SetNickName_Panel.Click_OK");
         WaitUntil(() => !Main.result_SetNickName_Panel.gameObject.activeSelf, 5);
-        Assert.Equal(name + "x", Singleton<InstantDeviceID>.Instance.GetNickName());
+        Assert.Equal(name, Singleton<InstantDeviceID>.Instance.GetNickName());
         Assert.Equal(1, PlayerPrefs.GetInt("IsButton_NickName"));
     }
 
@@ -162,39 +163,27 @@ public class MenuTests : GameTest
     [Fact]
     public void RatingPromptAndLinks()
     {
-        Main.result_Comment_1_Panel.gameObject.SetActive(true);
-        Click("Result_Comment_1_Panel.Click_Rate_3");
-        Assert.True(Main.result_Comment_1_Panel.radioImgs[2].activeSelf);
+        Click("Button_Help.Click_Button");
+        Assert.Equal("https://www.studio-community.example/", Application.lastURL);
+        StartRound();
+        Player.Key(KeyCode.C);
+        Assert.True(Main.result_Comment_1_Panel.gameObject.activeSelf);
+        Click("Result_Comment_1_Panel.Click_Rate_4");
+        Assert.True(Main.result_Comment_1_Panel.radioImgs[3].activeSelf);
         Assert.False(Main.result_Comment_1_Panel.radioImgs[4].activeSelf);
         Click("Result_Comment_1_Panel.Click_OK");
-        Assert.Equal(3, PlayerPrefs.GetInt("SetComment_1"));
+        Assert.Equal(4, PlayerPrefs.GetInt("SetComment_1"));
         Assert.False(Main.result_Comment_1_Panel.gameObject.activeSelf);
-
-        Main.result_Comment_2_Panel.gameObject.SetActive(true);
+        Assert.True(Main.result_Comment_2_Panel.gameObject.activeSelf);
         Click("Result_Comment_2_Panel.ClickButton_3");
         Assert.Equal(1, PlayerPrefs.GetInt("SetComment_2"));
         Assert.Equal("market://details?id=com.example.mg020", Application.lastURL);
-        Click("Button_Help.Click_Button");
-        Assert.Equal("https://www.studio-community.example/", Application.lastURL);
     }
 
     // Job 17: a new best score opens the share popup; the screenshot caption names the player and the score.
     [Fact]
     public void SharePopupAndScreenshotCaption()
     {
-        Singleton<GameScoreManager>.Instance.currentScore = 12;
-        Main.share_PanelPopUp.Show();
-        Engine.Step(Player.Frame);
-        Assert.False(Main.share_PanelPopUp.gameObject.activeSelf);
-        Player.Wait(0.1f);
-        Assert.True(Main.share_PanelPopUp.gameObject.activeSelf);
-
-        Singleton<InstantDeviceID>.Instance.SetNickName("Ann");
-        Main.screenShot.CaptureScreenshot();
-        Assert.Equal("Created by Ann", Main.screenShot.CreateBy.Text);
-        Assert.Equal("12", Main.screenShot.Label_Top_2.GetComponent<Text>().text);
-
-        Click("Share_PanelPopUp.Hide");
         Click("Button_Share.Click_Share");
         Assert.True(Main.share_PanelPopUp.gameObject.activeSelf);
         var photo = Main.share_PanelPopUp.transform.Find("SharePhoto").GetComponent<SharePhoto>();
@@ -203,6 +192,18 @@ public class MenuTests : GameTest
         Assert.False(photo.gameObject.activeSelf);
         Player.Wait(0.1f);
         Assert.True(photo.gameObject.activeSelf);
+        Click("Share_PanelPopUp.Hide");
+
+        StartRound();
+        Singleton<GameScoreManager>.Instance.currentScore = 12;
+        Player.Key(KeyCode.C);
+        Player.Wait(0.1f);
+        Assert.True(Main.share_PanelPopUp.gameObject.activeSelf);
+
+        Singleton<InstantDeviceID>.Instance.SetNickName("Ann");
+        Main.screenShot.CaptureScreenshot();
+        Assert.Equal("Created by Ann", Main.screenShot.CreateBy.Text);
+        Assert.Equal("12", Main.screenShot.Label_Top_2.GetComponent<Text>().text);
     }
 
     // Job 18: the back key closes the top popup, else toggles the exit panel; Exit quits.
@@ -225,6 +226,13 @@ public class MenuTests : GameTest
         Player.Key(KeyCode.Escape);
         Click("Main_Exit_Panel.Click_Exit");
         Assert.True(Application.quitRequested);
+
+        StartRound();
+        Click("Button_GamePause.ClickButton");
+        Player.Key(KeyCode.Escape);
+        Assert.False(Play.gamePauseUI.gameObject.activeSelf);
+        Shoot(new Vector2(0.2f, 1));
+        Assert.Equal(GameTimelineManager.GamePlayState.ReadyShoot, State);
     }
 }
 

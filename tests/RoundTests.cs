@@ -51,6 +51,7 @@ public class RoundTests : GameTest
         Assert.True(Singleton<GameStartManager>.Instance.gamePlay_UI.activeSelf);
         Assert.Equal(line, Manager.CurrentMakeLine);
         Assert.Equal(line - 2, (int)Singleton<GameScoreManager>.Instance.currentScore);
+        Assert.Equal((line - 2).ToString(), Singleton<GameScoreManager>.Instance.Var_Score.text);
         Assert.Equal(3, (int)Main.result_Panel.IsRetry);
         Assert.Equal("3", Main.adsTickManager.GetData("CurrentOneTickCount"));
 
@@ -86,6 +87,11 @@ public class RoundTests : GameTest
         Assert.True(Play.touchManager.gameObject.activeSelf);
         Assert.False(Main.gameObject.activeSelf);
         Assert.Equal(GameTimelineManager.State.GamePlay, GameTimelineManager.Instance.rxPropertyState.Value);
+
+        Click("ButtonPause.ClickButton");
+        Click("Game_Pause.Click_Home");
+        StartRound();
+        Assert.Equal("ok", Player.Drag(0, 0, 0, -1));
     }
 
     // Job 7: the speed-up button appears once the wait time has passed in a turn, and the time

@@ -98,6 +98,7 @@ public class RuleTests : GameTest
         Local.SetHoney(7);
         StartRound();
         Singleton<GameScoreManager>.Instance.currentHoney = 8;
+        int coins = Local.GetCoin();
         Player.Key(KeyCode.C);
         Assert.Equal(5, Local.GetHoney());
         Assert.Equal("7", Main.result_Panel.boxHoneyCount.text);
@@ -106,6 +107,7 @@ public class RuleTests : GameTest
         Assert.Equal(0.5f, Main.result_Panel.HoneyBoxProgressBar.value);
         Assert.True(Main.main_RewardGold.gameObject.activeSelf);
         Assert.Contains(Main.main_RewardGold.Text_RewardGold.text, new[] { "<b>1</b>", "<b>2</b>", "<b>3</b>" });
+        Assert.Equal("<b>" + (Local.GetCoin() - coins) + "</b>", Main.main_RewardGold.Text_RewardGold.text);
     }
 
     [Fact]

@@ -56,7 +56,6 @@ public class ServiceTests : GameTest
         Restart();
         Assert.Equal(3, (int)Singleton<StaticSet>.Instance.CrossPromotionDataVersion);
 
-        Click("Button_CrossPromotion.Show");
         WaitUntil(() => Object.FindObjectOfType<Button_CrossPromotion>().isLoaded, 5);
         var button = Object.FindObjectOfType<Button_CrossPromotion>();
         Assert.Equal(3, button.crossPromotionImage.sprite.texture.height);

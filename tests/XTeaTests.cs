@@ -17,9 +17,12 @@ public class XTeaTests
         var clear = Enumerable.Range(0, 21).Select(i => (byte)(i * 7)).ToArray();
         var sealedBytes = tea.EncryptBinary(clear);
         Assert.Equal(4 + 24, sealedBytes.Length);
+        var shifted = new byte[2].Concat(sealedBytes).ToArray();
         var other = new XTea();
         other.SetKey(tea.KeyInArray);
         Assert.Equal(clear, other.DecryptBinary(sealedBytes));
+        Assert.Equal(clear, other.DecryptBinary(shifted, 2, 28));
+        Assert.Equal("ab", tea.DecryptString(new byte[2].Concat(tea.EncryptString("ab")).ToArray(), 2, 8));
     }
 }
 

@@ -281,9 +281,9 @@ namespace MiniGame
                 return null;
             }
 
-            int     clearLength = (int)ToUInt32(buffer, 0);
+            int     clearLength = (int)ToUInt32(buffer, offset);
 
-            if (_Decrypt(buffer, 4, length - 4 ))
+            if (_Decrypt(buffer, offset + 4, length - 4 ))
             {
                 // The prefix is checked only after decryption, so an out-of-range length returns
                 // null instead of throwing in BlockCopy.
@@ -294,7 +294,7 @@ namespace MiniGame
 
                 byte[]  clear = new byte[clearLength];
 
-                Buffer.BlockCopy(buffer, 4, clear, 0, clearLength);
+                Buffer.BlockCopy(buffer, offset + 4, clear, 0, clearLength);
 
                 return clear;
             }
@@ -321,11 +321,11 @@ namespace MiniGame
             {
                 for (int i = length - 1; i >= 0; --i)
                 {
-                    if (buffer[i] == 0)
+                    if (buffer[offset + i] == 0)
                     {
                         continue;
                     }
-                    return System.Text.Encoding.UTF8.GetString(buffer, 0, i + 1);
+                    return System.Text.Encoding.UTF8.GetString(buffer, offset, i + 1);
                 }
             }
             return null;
