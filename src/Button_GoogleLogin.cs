@@ -5,6 +5,11 @@ public class Button_GoogleLogin : MonoBehaviour
     public GameObject LoginOn;
     public GameObject LoginOff;
 
+    void OnEnable()
+    {
+        CheckButton();
+    }
+
     /// <summary>
     /// Shows the button as signed in or not.
     /// </summary>

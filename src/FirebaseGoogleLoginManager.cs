@@ -20,8 +20,7 @@ public class FirebaseGoogleLoginManager : Singleton<FirebaseGoogleLoginManager>
     }
 
     /// <summary>
-    /// Always false in the Windows editor. GetSessionType must not return null here, or Equals
-    /// throws.
+    /// Always false in the Windows editor.
     /// </summary>
     public bool IsLogin()
     {

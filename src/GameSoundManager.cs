@@ -2,6 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays music and effects: effects only while GameSettingManager.IsSound, music only while IsBGM.
+/// The music follows the switch: off stops the current track, on plays it again.
 /// </summary>
 public class GameSoundManager : Singleton<GameSoundManager>
 {
@@ -14,6 +15,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
     private AudioClip crash;
     private AudioClip down;
     private AudioClip get;
+    private bool isBGM = true;
 
     protected GameSoundManager() { }
 
@@ -29,6 +31,18 @@ public class GameSoundManager : Singleton<GameSoundManager>
         crash = AudioClip.Create("Crash", 1, 1, 44100, false);
         down = AudioClip.Create("Down", 1, 1, 44100, false);
         get = AudioClip.Create("Get", 1, 1, 44100, false);
+    }
+
+    void Update()
+    {
+        if (isBGM != Singleton<GameSettingManager>.Instance.IsBGM)
+        {
+            isBGM = !isBGM;
+            if (!isBGM)
+                bgmSource.Stop();
+            else if (bgmSource.clip != null)
+                bgmSource.Play();
+        }
     }
 
     public void PlayBGM()
@@ -69,9 +83,9 @@ public class GameSoundManager : Singleton<GameSoundManager>
 
     private void PlayMusic(AudioClip clip)
     {
+        bgmSource.clip = clip;
         if (Singleton<GameSettingManager>.Instance.IsBGM)
         {
-            bgmSource.clip = clip;
             bgmSource.Play();
         }
     }

@@ -7,8 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// Client of the game server: posts a protocol's JSON to ServerURL/ProtocolName and answers its
-/// callback with the response code and data. The request is kept in Easy Save until answered, so
-/// Start_HTTPRequest can send it again after NetworkLost was shown.
+/// callback with the response code and data. The last request is kept in Easy Save, with its
+/// callback, until answered, so Start_HTTPRequest can send it again after NetworkLost was shown.
 /// </summary>
 public class NetworkManager : Singleton<NetworkManager>
 {
@@ -37,17 +37,19 @@ public class NetworkManager : Singleton<NetworkManager>
 
         this.callback = callback;
         ES2.Save(data, SavePath());
-        Start_HTTPRequest();
+        Post(data, callback);
     }
 
     public void Start_HTTPRequest()
     {
-        if (!ES2.Exists(SavePath()))
+        if (ES2.Exists(SavePath()))
         {
-            return;
+            Post(ES2.Load<NetworkData>(SavePath()), callback);
         }
-        NetworkData data = ES2.Load<NetworkData>(SavePath());
+    }
 
+    private void Post(NetworkData data, Action<ResponseCode, string> answer)
+    {
         if (IsViewLoading)
         {
             Singleton<MGSceneManager>.Instance.SetLoadingView(true);
@@ -60,9 +62,9 @@ public class NetworkManager : Singleton<NetworkManager>
                 Singleton<MGSceneManager>.Instance.SetLoadingView(false);
 
                 Response response = JsonReader.Deserialize<Response>(text);
-                if (callback != null)
+                if (answer != null)
                 {
-                    callback(response.ResponseCode, response.Data);
+                    answer(response.ResponseCode, response.Data);
                 }
             }, error =>
             {

@@ -1,5 +1,5 @@
 /// <summary>
-/// The signed-in session, kept in the local data. The type is null while no one is signed in.
+/// The signed-in session, kept in the local data. The type is "Guest" while no one is signed in.
 /// </summary>
 public class SessionManager : Singleton<SessionManager>
 {
@@ -7,7 +7,7 @@ public class SessionManager : Singleton<SessionManager>
 
     public string GetSessionType()
     {
-        return Singleton<LocalDataManager>.Instance.GetData("SessionType");
+        return Singleton<LocalDataManager>.Instance.GetData("SessionType") ?? "Guest";
     }
 
     public void SetSessionType(string sessionType)

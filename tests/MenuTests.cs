@@ -37,6 +37,7 @@ public class MenuTests : GameTest
         Local.SetCoin(550);
         Click("Main_Character_Panel.Show");
         Assert.Equal("10", Main.main_Character_Panel.Var_Attack.text);
+        Assert.Equal("The first ball: free and always owned.", Main.main_Character_Panel.Text_Comment.text);
         Click("CharacterItem[1].OnClick");
         Assert.Equal("in", Main.main_Character_Panel.ScrollContent.GetChild(1).GetComponent<CharacterItem>().characterFsm.lastEvent);
         Assert.Equal("300", Main.main_Character_Panel.Var_Gold.text);
@@ -143,6 +144,8 @@ public class MenuTests : GameTest
         Assert.True(sources[0].isPlaying);
         Click("GameSettingManager.Sound_Off");
         Click("GameSettingManager.BGM_Off");
+        Player.Wait(0.1f);
+        Assert.False(sources[0].isPlaying);
         Restart();
 
         sources = Singleton<GameSoundManager>.Instance.gameObject.GetComponents<AudioSource>();
@@ -157,6 +160,9 @@ public class MenuTests : GameTest
         Click("Button_Rate.Click_Button");
         Assert.True(sources[1].isPlaying);
         Assert.Equal("Click", sources[1].clip.name);
+        Click("GameSettingManager.BGM_On");
+        Player.Wait(0.1f);
+        Assert.True(sources[0].isPlaying);
     }
 
     // Job 16: the rating prompt keeps the rating; the rate, help and store links open.

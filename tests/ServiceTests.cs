@@ -85,6 +85,15 @@ public class ServiceTests : GameTest
         Assert.False(network.NetworkLost.activeSelf);
         WaitUntil(() => Singleton<InstantDeviceID>.Instance.GetNickName() == name, 5);
         Assert.False(ES2.Exists("NetworkData_39.es?tag=Request"));
+
+        string held = "H" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+        new System.Net.Http.HttpClient().PostAsync(Server.Address + "/RegistNickName",
+            new System.Net.Http.StringContent("{\"DeviceID\":\"other\",\"NickName\":\"" + held + "\"}")).Result.EnsureSuccessStatusCode();
+        Click("FirebaseGoogleLoginManager.Login");
+        Player.Type("InputField_NickName", held);
+        Click("InputField_SetNickName.EndEdit");
+        Player.Wait(1);
+        Assert.Equal(name, Singleton<InstantDeviceID>.Instance.GetNickName());
     }
 
     // Job 22: sign-in keeps a Google session and logs in to the server; signing in again finds the
@@ -92,6 +101,8 @@ public class ServiceTests : GameTest
     [Fact]
     public void GoogleSignInAndSession()
     {
+        Click("Button_GoogleLogin.CheckButton");
+        Assert.True(GameObject.Find("LoginOff").activeSelf);
         Click("FirebaseGoogleLoginManager.Login");
         Assert.Equal("Google", Singleton<SessionManager>.Instance.GetSessionType());
         Assert.True(GameObject.Find("Button_GoogleLogin").GetComponent<Button_GoogleLogin>().LoginOn.activeSelf);
@@ -103,7 +114,9 @@ public class ServiceTests : GameTest
             WaitUntil(() => Singleton<GameVersionChecker>.Instance.Main_NewUpdateAvailable_Panel.activeSelf, 5);
         }
         finally { Server.LatestVersionCode = 100; }
+        Restart();
+        Assert.True(GameObject.Find("LoginOn").activeSelf);
         Singleton<FirebaseGoogleLoginManager>.Instance.LogOut();
-        Assert.Null(Singleton<SessionManager>.Instance.GetSessionType());
+        Assert.Equal("Guest", Singleton<SessionManager>.Instance.GetSessionType());
     }
 }
