@@ -94,7 +94,8 @@ public static class Player
     /// <summary>The active panels with their texts, then the board.</summary>
     public static List<string> Show()
     {
-        var lines = new List<string> { "scene: " + Engine.ActiveScene };
+        var music = UnityEngine.Object.FindObjectOfType<GameSoundManager>()?.GetComponent<AudioSource>();
+        var lines = new List<string> { "scene: " + Engine.ActiveScene + (music == null ? "" : ", music " + (music.isPlaying ? music.clip.name : "off")) };
         foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy && (o.name == "Main" || panelWords.Any(w => o.name.Contains(w))) && !o.name.StartsWith("Item_")
                      && o.GetComponents<MonoBehaviour>().All(c => !c.GetType().BaseType.IsGenericType) && GameObject.Find("Legacy")?.transform != o.transform.parent))
         {
@@ -104,7 +105,8 @@ public static class Player
         var play = GamePlay.Instance;
         if (play == null || !play.gameObject.activeInHierarchy || Singleton<GameStartManager>.Instance.gamePlay_UI.activeSelf == false) return lines;
         var score = Singleton<GameScoreManager>.Instance;
-        lines.Add($"score {score.Var_Score.text}  gold {score.Var_Gold.text}  honey {score.Var_Honey.text}  spin/min {score.Var_MinSpin.text}  state {Singleton<GameTimelineManager>.Instance.rxPropertyGamePlayState.Value}");
+        lines.Add($"score {score.Var_Score.text}  gold {score.Var_Gold.text}  honey {score.Var_Honey.text}  spin/min {score.Var_MinSpin.text}  state {Singleton<GameTimelineManager>.Instance.rxPropertyGamePlayState.Value}  time x{Time.timeScale}"
+            + (play.button_SpeedUp.Button.activeInHierarchy ? "  speed-up shown" : ""));
         var boxes = Board();
         int rows = boxes.Count == 0 ? 0 : boxes.Max(b => b.row) + 1;
         for (int r = 0; r < rows; r++)
@@ -133,6 +135,8 @@ public static class Player
     {
         foreach (var t in o.GetComponents<Text>()) yield return (o.name, t.text);
         foreach (var t in o.GetComponents<TextMeshProUGUI>()) yield return (o.name, t.text);
+        foreach (var t in o.GetComponents<InputField>()) yield return (o.name, t.text);
+        foreach (var b in o.GetComponents<Button_GoogleLogin>()) yield return (o.name, b.LoginOn.activeSelf ? "LoginOn" : "LoginOff");
         for (int i = 0; i < o.transform.childCount; i++)
         {
             var c = o.transform.GetChild(i).gameObject;

@@ -40,6 +40,12 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         case "wait":
             Player.Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
             break;
+        case "server":
+            if (nums.Length == 2 && nums[0] == "version" && int.TryParse(nums[1], out int version)) server.LatestVersionCode = version;
+            else if (nums.Length == 2 && nums[0] == "force" && bool.TryParse(nums[1], out bool force)) server.ForceUpdate = force;
+            else if (rest == "down" || rest == "up") server.Up = rest == "up";
+            else result = "refused: server version N | server force true|false | server down | server up";
+            break;
         case "show":
             Console.WriteLine(string.Join(Environment.NewLine, Player.Show()));
             continue;

@@ -24,7 +24,7 @@ public static class Scenes
     public static void Start(string dataPath, GameServer gameServer)
     {
         server = gameServer;
-        Engine.Reset(dataPath);
+        Engine.Reset(System.IO.Path.GetFullPath(dataPath));
         Engine.RegisterScene("Title", () => new GameObject("Title").AddComponent<Title>());
         Engine.RegisterScene("GameStart" + Singleton<StaticSet>.Instance.SceneName, BuildGameStart);
         Engine.RegisterScene("Main", BuildMain);
@@ -41,15 +41,19 @@ public static class Scenes
 
     // ---- the inspector ----
 
+    static readonly System.Collections.Generic.HashSet<(Type, string)> skipped = new();
+
     /// <summary>Gives each still-empty public or [SerializeField] reference field of c a new blank
-    /// child of the field's type, named after the field.</summary>
+    /// child of the field's type, named after the field, and each null string field "". Fields
+    /// skipped once stay empty.</summary>
     public static void Fill(Component c, params string[] skip)
     {
+        foreach (var name in skip) skipped.Add((c.GetType(), name));
         for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || skip.Contains(f.Name)) continue;
-                if (f.GetValue(c) is Object o && o != null) continue;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || skipped.Contains((c.GetType(), f.Name))) continue;
+                if (f.GetValue(c) is Object o && o != null || f.GetValue(c) is string) continue;
                 var ft = f.FieldType;
                 object value = null;
                 if (ft == typeof(GameObject)) value = Child(c.transform, f.Name);
@@ -57,6 +61,7 @@ public static class Scenes
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) value = Add(Child(c.transform, f.Name), ft);
                 else if (ft == typeof(Sprite)) value = new Sprite { name = f.Name };
                 else if (ft == typeof(Texture)) value = new Texture2D(1, 1) { name = f.Name };
+                else if (ft == typeof(string)) value = "";
                 if (value != null) f.SetValue(c, value);
             }
     }
@@ -224,6 +229,10 @@ public static class Scenes
         BuildLegacy();
 
         foreach (var root in Engine.Objects.Where(o => o.transform.parent == null).ToList()) FillAll(root);
+        // The menu's best label is under the menu panel, the tutorial screens under the play UI.
+        main.text_Best.transform.SetParent(main.Main_Panel.transform, false);
+        foreach (var tutorial in new[] { gamePlay.tutorialManager.GameTutorial_in_1, gamePlay.tutorialManager.GameTutorial_in_2 })
+            tutorial.transform.SetParent(gamePlayUI.transform, false);
 
         Localize(main.text_Best.bestText, "Best");
         Localize(main.result_Panel.text_Best, "Best");

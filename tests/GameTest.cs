@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
     public virtual void Dispose()
     {
         var errors = Engine.Errors.ToList();
+        Server.Up = true;
         Engine.Reset(DataPath);
         Directory.Delete(DataPath, true);
         Assert.Empty(errors);

@@ -120,6 +120,7 @@ public class LegacyTests : GameTest
         Object.Destroy(fx.gameObject);
         Assert.False(PoolManager.Pools["PoolManager"].IsSpawned(gun));
         Assert.Null(gun.parent);
+        Assert.Same(gun, PoolManager.Pools["PoolManager"].Spawn("Effect"));
 
         var spring = Find<SpringiTween>();
         Player.Wait(0.1f);

@@ -118,6 +118,11 @@ public class RoundTests : GameTest
     {
         StartRound();
         Assert.True(Play.tutorialManager.GameTutorial_in_1.activeSelf);
+        Click("ButtonPause.ClickButton");
+        Click("Game_Pause.Click_Home");
+        Assert.False(Play.tutorialManager.GameTutorial_in_1.activeInHierarchy);
+        StartRound();
+        Assert.True(Play.tutorialManager.GameTutorial_in_1.activeInHierarchy);
         Shoot(new Vector2(0.1f, 1));
         Assert.False(Play.tutorialManager.GameTutorial_in_1.activeSelf);
         Assert.True(Play.tutorialManager.GameTutorial_in_2.activeSelf);

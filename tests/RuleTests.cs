@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityStub;
 using Xunit;
@@ -159,10 +157,7 @@ public class RuleTests : GameTest
     public void NicknameChecksDecideWhatIsSent()
     {
         var network = Singleton<NetworkManager>.Instance;
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        network.ServerURL = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        Server.Up = false;
         Singleton<InstantDeviceID>.Instance.SetNickName("Same");
 
         foreach (var name in new[] { "ab_cd", "Same", "" })

@@ -1,6 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using MiniGame;
 using UnityEngine;
 using Xunit;
@@ -69,18 +67,14 @@ public class ServiceTests : GameTest
     public void NetworkErrorAndRetry()
     {
         var network = Singleton<NetworkManager>.Instance;
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string reachable = network.ServerURL;
-        network.ServerURL = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        Server.Up = false;
         string name = "R" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
         Player.Type("InputField_NickName", name);
         Click("InputField_SetNickName.EndEdit");
         WaitUntil(() => network.NetworkLost.activeSelf, 15);
         Assert.True(ES2.Exists("NetworkData_39.es?tag=Request"));
 
-        network.ServerURL = reachable;
+        Server.Up = true;
         Click("Main_NetworkError_Panel.Click_Button");
         Assert.False(network.NetworkLost.activeSelf);
         WaitUntil(() => Singleton<InstantDeviceID>.Instance.GetNickName() == name, 5);

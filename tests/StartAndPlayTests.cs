@@ -57,6 +57,7 @@ public class StartAndPlayTests : GameTest
     public void RowsReachingTheLineEndTheRoundAndTheResultLeadsBack()
     {
         StartRound();
+        Singleton<GameScoreManager>.Instance.currentScore = 50;
         for (int turn = 0; turn < 20 && !Main.result_Panel.gameObject.activeSelf; turn++) Shoot(new Vector2(0.05f, 1));
         Assert.True(Main.result_Panel.gameObject.activeSelf);
         Assert.False(Singleton<GameStartManager>.Instance.gamePlay_UI.activeSelf);
@@ -71,6 +72,7 @@ public class StartAndPlayTests : GameTest
         Click("Result_Panel.Click_Main");
         Assert.True(Main.Main_Panel.gameObject.activeInHierarchy);
         Assert.False(Main.result_Panel.gameObject.activeSelf);
+        Assert.Equal("BEST " + Local.GetBestScore(), Main.text_Best.bestText.text);
         Assert.NotEqual("NoData", Play.gameLocalDataManager.GetData("GameSaveData"));
 
         Play.gameLocalDataManager.SaveGameDatas();

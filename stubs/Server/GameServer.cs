@@ -29,6 +29,18 @@ namespace GameServerStandIn
         public bool ForceUpdate;
         public string Address { get; }
 
+        /// <summary>While false the listener is stopped, so connections to Address are refused.</summary>
+        public bool Up
+        {
+            get => listener.IsListening;
+            set
+            {
+                if (value == listener.IsListening) return;
+                if (!value) listener.Stop();
+                else { listener.Start(); Task.Run(Serve); }
+            }
+        }
+
         public GameServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

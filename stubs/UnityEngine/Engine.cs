@@ -259,7 +259,8 @@ namespace UnityStub
                     foreach (var b in x.components.OfType<Behaviour>().ToList())
                         if (b.awoken) Send(b, "OnDestroy");
                 g.transform.parent = null;
-                foreach (var x in all) { x.destroyed = true; foreach (var c in x.components) Forget(c); }
+                // What OnDestroy moved out of the hierarchy stays.
+                foreach (var x in Subtree(g).ToList()) { x.destroyed = true; foreach (var c in x.components) Forget(c); }
                 objects.RemoveAll(x => x.destroyed);
             }
             else if (o is Component c && c is not Transform)

@@ -8,7 +8,9 @@ namespace UnityEngine.UI
 {
     public class Text : Behaviour
     {
-        public string text = "";
+        string content = "";
+        /// <summary>Keeps "" for null, as Unity's Text does.</summary>
+        public string text { get => content; set => content = value ?? ""; }
         public Color color = Color.white;
     }
 
