@@ -64,7 +64,7 @@ public class ServiceTests : GameTest
 
     // Job 21: an unreachable server shows NetworkLost and keeps the request; the retry sends it again.
     [Fact]
-    public void NetworkErrorAndRetry()
+    public async System.Threading.Tasks.Task NetworkErrorAndRetry()
     {
         var network = Singleton<NetworkManager>.Instance;
         Server.Up = false;
@@ -81,10 +81,10 @@ public class ServiceTests : GameTest
         Assert.False(ES2.Exists("NetworkData_39.es?tag=Request"));
 
         string held = "H" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
-        new System.Net.Http.HttpClient().PostAsync(Server.Address + "/RegistNickName",
-            new System.Net.Http.StringContent("{\"DeviceID\":\"other\",\"NickName\":\"" + held + "\"}")).Result.EnsureSuccessStatusCode();
-        Click("FirebaseGoogleLoginManager.Login");
+        (await new System.Net.Http.HttpClient().PostAsync(Server.Address + "/RegistNickName",
+            new System.Net.Http.StringContent("{\"DeviceID\":\"other\",\"NickName\":\"" + held + "\"}"))).EnsureSuccessStatusCode();
         Player.Type("InputField_NickName", held);
+        Singleton<FirebaseGoogleLoginManager>.Instance.Login();
         Click("InputField_SetNickName.EndEdit");
         Player.Wait(1);
         Assert.Equal(name, Singleton<InstantDeviceID>.Instance.GetNickName());
