@@ -53,7 +53,8 @@ public static class Scenes
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || skipped.Contains((c.GetType(), f.Name))) continue;
-                if (f.GetValue(c) is Object o && o != null || f.GetValue(c) is string) continue;
+                var current = f.GetValue(c);
+                if (current is Object o && o != null || current is string) continue;
                 var ft = f.FieldType;
                 object value = null;
                 if (ft == typeof(GameObject)) value = Child(c.transform, f.Name);
