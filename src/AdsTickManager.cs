@@ -113,7 +113,7 @@ public class AdsTickManager : MonoBehaviour
         // Keys are scoped per AppID and prefixed so ad data does not clash with other local data.
         if (ES2.Exists("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataAdsTick_" + key))
         {
-            data = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataAdsTick_" + key);
+            data = ES2.Load<string>("LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataAdsTick_" + key + "&encrypt=true");
         }
 
         return data;
@@ -121,7 +121,7 @@ public class AdsTickManager : MonoBehaviour
 
     public void SetData(string key, string data)
     {
-        // Writes are encrypted while GetData loads without the encrypt flag.
+        // Written encrypted; GetData loads with the same flag.
         ES2.Save(data, "LocalData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=DataAdsTick_" + key + "&encrypt=true");
     }
 }

@@ -97,14 +97,14 @@ public class CrosspromotionManager : Singleton<CrosspromotionManager>
         // "LocalData_<AppID>.es".
         if (ES2.Exists("LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataCrosspromotion_" + key))
         {
-            rStr = ES2.Load<string>("LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataCrosspromotion_" + key);
+            rStr = ES2.Load<string>("LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataCrosspromotion_" + key + "&encrypt=true");
         }
         return rStr;
     }
 
     private void SetData(string key, string data)
     {
-        // Data is saved encrypted, while GetData reads without the encrypt parameter.
+        // Data is saved encrypted, and GetData reads it with the same encrypt parameter.
         ES2.Save(data, "LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + "DataCrosspromotion_" + key + "&encrypt=true");
     }
 }

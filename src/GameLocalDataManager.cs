@@ -127,12 +127,12 @@ public class GameLocalDataManager : MonoBehaviour {
         // The key includes the app id and device id, so a save made for another app or device is
         // not found.
         if(ES2.Exists("GameSaveData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=GameData_" + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_" + key)) {
-            data = ES2.Load<string>("GameSaveData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=GameData_" + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_" + key);
+            data = ES2.Load<string>("GameSaveData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=GameData_" + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_" + key + "&encrypt=true");
         }
         return data;
     }
     /// <summary>
-    /// Writes with encryption enabled, while GetData reads with the same file and tag.
+    /// Writes with encryption enabled, and GetData reads with the same file, tag and flag.
     /// </summary>
     public void SetData(string key, string data) {
         ES2.Save(data, "GameSaveData_" + Singleton<AppSwitch>.Instance.AppID + ".es?tag=GameData_" + Singleton<InstantDeviceID>.Instance.GetDeviceID() + "_" + key + "&encrypt=true");

@@ -76,7 +76,7 @@ public class GameSettingManager : Singleton<GameSettingManager>
         string rStr = null;
         if (ES2.Exists("LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key))
         {
-            rStr = ES2.Load<string>("LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key);
+            rStr = ES2.Load<string>("LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=" + key + "&encrypt=true");
         }
         return rStr;
     }

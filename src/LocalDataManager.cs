@@ -127,7 +127,7 @@ public class LocalDataManager : Singleton<LocalDataManager>
     public string GetData(string key)
     {
         string path = "LocalData_" + (int)Singleton<AppSwitch>.Instance.AppID + ".es?tag=Data_" + key;
-        return ES2.Exists(path) ? ES2.Load<string>(path) : null;
+        return ES2.Exists(path) ? ES2.Load<string>(path + "&encrypt=true") : null;
     }
 
     public void SetData(string key, string data)
