@@ -210,20 +210,20 @@ public class GameStartManager : Singleton<GameStartManager> {
 
 		// Only children the pool reports as spawned are despawned, since Despawn expects
 		// pool-owned instances.
-		for( int i = 0; i < GamePlay.Instance.blockPositionSetter.BlockMovePos.childCount; i++ ) {
+		for( int i = GamePlay.Instance.blockPositionSetter.BlockMovePos.childCount - 1; i >= 0; i-- ) {
 			if( PoolManager.Pools[ "GamePlayPoolManager" ].IsSpawned( GamePlay.Instance.blockPositionSetter.BlockMovePos.GetChild( i ) ) == true ) {
 				PoolManager.Pools[ "GamePlayPoolManager" ].Despawn( GamePlay.Instance.blockPositionSetter.BlockMovePos.GetChild( i ) );
 			}
 		}
 
-		for( int i = 0; i < GamePlay.Instance.gamePlayManager.BallStartPos.childCount; i++ ) {
+		for( int i = GamePlay.Instance.gamePlayManager.BallStartPos.childCount - 1; i >= 0; i-- ) {
 			if( PoolManager.Pools[ "GamePlayPoolManager" ].IsSpawned( GamePlay.Instance.gamePlayManager.BallStartPos.GetChild( i ) ) == true ) {
 				PoolManager.Pools[ "GamePlayPoolManager" ].Despawn( GamePlay.Instance.gamePlayManager.BallStartPos.GetChild( i ) );
 			}
 		}
 
 		// After despawning, every child of BallStartPos except BallCountText is detached from it.
-		for( int i = 0; i < GamePlay.Instance.gamePlayManager.BallStartPos.childCount; i++ ) {
+		for( int i = GamePlay.Instance.gamePlayManager.BallStartPos.childCount - 1; i >= 0; i-- ) {
 			if( GamePlay.Instance.gamePlayManager.BallStartPos.GetChild( i ).gameObject.name.Equals( "BallCountText" ) == false ) {
 				GamePlay.Instance.gamePlayManager.BallStartPos.GetChild( i ).SetParent( null );
 			}

@@ -74,7 +74,7 @@ public class Main_Shop_Panel : MonoBehaviour
 	{
 		shopItems.Clear();
 
-		for (int i = 0; i < ScrollContent.childCount; i++)
+		for (int i = ScrollContent.childCount - 1; i >= 0; i--)
 		{
 			// Only pooled children are despawned; other children stay.
 			if (PathologicalGames.PoolManager.Pools["MainPoolManager"].IsSpawned(ScrollContent.GetChild(i)))

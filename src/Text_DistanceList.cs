@@ -22,7 +22,7 @@ public class Text_DistanceList : MonoBehaviour
 
     public void Reset()
     {
-        for (int n = 0; n < transform.childCount; n++)
+        for (int n = transform.childCount - 1; n >= 0; n--)
         {
             Transform PoolObj = transform.GetChild(n);
             // Only pool-spawned children are despawned. Any other children stay.

@@ -115,12 +115,13 @@ public class LegacyTests : GameTest
         Assert.DoesNotContain(Play.gameEffectManager.EffectPos.Cast<Transform>(), t => t.gameObject.activeSelf);
 
         var fx = Find<CharacterFXPositonController>();
-        var gun = PoolManager.Pools["PoolManager"].Spawn("Effect");
-        gun.SetParent(fx.Position_FxGun);
+        var pooled = new[] { PoolManager.Pools["PoolManager"].Spawn("Effect"), PoolManager.Pools["PoolManager"].Spawn("Effect") };
+        var others = new[] { new GameObject("Own_1").transform, new GameObject("Own_2").transform };
+        foreach (var t in pooled.Concat(others)) t.SetParent(fx.Position_FxGun);
         Object.Destroy(fx.gameObject);
-        Assert.False(PoolManager.Pools["PoolManager"].IsSpawned(gun));
-        Assert.Null(gun.parent);
-        Assert.Same(gun, PoolManager.Pools["PoolManager"].Spawn("Effect"));
+        Assert.Equal(0, PoolManager.Pools["PoolManager"].CountSpawned);
+        Assert.All(others, t => Assert.True(t != null && t.parent == null));
+        Assert.Contains(PoolManager.Pools["PoolManager"].Spawn("Effect"), pooled);
 
         var spring = Find<SpringiTween>();
         Player.Wait(0.1f);

@@ -27,6 +27,10 @@ public class MenuTests : GameTest
         Assert.Equal(50, Local.GetCoin());
         Assert.DoesNotContain(Local.GetItemList(), i => i.ItemID == 102);
         Assert.Equal("50", Main.main_Shop_Panel.text_Gold.text);
+
+        Click("Main_Shop_Panel.Hide");
+        Click("Button_Shop.Click_Button");
+        Assert.Equal(5, Main.main_Shop_Panel.ScrollContent.Cast<Transform>().Count(t => t.gameObject.activeSelf));
     }
 
     // Job 10: the character panel shows a character's stats, buys it and wears it; the item slots

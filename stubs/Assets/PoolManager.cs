@@ -1,5 +1,6 @@
 // Stand-in for PoolManager (PathologicalGames): named pools of prefabs made by the host;
-// Spawn reuses a despawned instance or makes one, Despawn switches it off and keeps it.
+// Spawn reuses a despawned instance or makes one, Despawn switches it off and keeps it under the
+// pool's own group object.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -16,7 +17,7 @@ namespace PathologicalGames
         readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
         public SpawnPool this[string poolName] => pools[poolName];
         /// <summary>Makes (or replaces) the pool of that name.</summary>
-        public SpawnPool Create(string poolName) => pools[poolName] = new SpawnPool();
+        public SpawnPool Create(string poolName) => pools[poolName] = new SpawnPool { group = new GameObject(poolName).transform };
         internal void Clear() => pools.Clear();
     }
 
@@ -25,6 +26,7 @@ namespace PathologicalGames
         readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         readonly Dictionary<Transform, string> spawned = new Dictionary<Transform, string>();
         readonly List<(Transform inst, string prefab)> despawned = new List<(Transform, string)>();
+        public Transform group;
 
         /// <summary>Adds a prefab under its name; the host keeps it switched off.</summary>
         public void Add(GameObject prefab) => prefabs[prefab.name] = prefab;
@@ -51,6 +53,7 @@ namespace PathologicalGames
             if (!spawned.Remove(instance, out var prefab)) return;
             despawned.Add((instance, prefab));
             instance.gameObject.SetActive(false);
+            instance.SetParent(group);
         }
 
         public bool IsSpawned(Transform instance) => instance != null && spawned.ContainsKey(instance);
