@@ -433,11 +433,12 @@ public class GamePlayManager : MonoBehaviour
 
     /// <summary>
     /// Launches one ball every shootingDelayTime. isShootComplete is set only after the last
-    /// launch, so returning balls cannot end the turn while others are still waiting.
+    /// launch, so returning balls cannot end the turn while others are still waiting. Balls added
+    /// during the launches are already moving and are not launched again.
     /// </summary>
     private IEnumerator ShootTimer(Vector3 dir)
     {
-        for (int i = 0; i < playBallList.Count; i++)
+        for (int i = 0, count = playBallList.Count; i < count; i++)
         {
             var b = playBallList[i];
             b.Shoot(dir, shootPower);
@@ -448,6 +449,11 @@ public class GamePlayManager : MonoBehaviour
         }
 
         isShootComplete = true;
+        // Every ball may already be back from the final wait, with no ReturnBall left to end the turn.
+        if (BallMovingPos.childCount <= 0)
+        {
+            EndTurn();
+        }
 
         GamePlay.Instance.button_SpeedUp.CheckTimer();
     }

@@ -51,6 +51,25 @@ public class StartAndPlayTests : GameTest
         Assert.NotEqual("", Singleton<GameScoreManager>.Instance.Var_MinSpin.text);
     }
 
+    // Job 2: a ball added while others still wait to launch is not launched again, and the turn
+    // ends even when every ball is back before the last wait is over.
+    [Fact]
+    public void ABallAddedDuringTheLaunchesAndAnEarlyReturnEndTheTurnOnce()
+    {
+        StartRound();
+        Manager.MakeBall();
+        Manager.shootingDelayTime = 8;
+        Manager.MakeBox_AddBall(2, -5);
+        var box = Player.Board().Single(b => b.row == 5).box;
+
+        Assert.Equal("ok", Player.Drag(0, 0, -(box.transform.position.x - Manager.BallStartPos.position.x), -(box.transform.position.y - Manager.BallStartPos.position.y)));
+        Player.Wait(17);
+
+        Assert.Equal(GameTimelineManager.GamePlayState.ReadyShoot, State);
+        Assert.Equal(3, Manager.BallStartPos.childCount);
+        Assert.Equal(0, Manager.BallMovingPos.childCount);
+    }
+
     // Job 3: rows reach the game-over line; the result panel shows the round and its honey flies
     // into the jar; Click_Main returns to the menu, and Click_Main_ResetGameSaveData drops the round.
     [Fact]
