@@ -32,17 +32,16 @@ public class BackButtonManager : Singleton<BackButtonManager>
 
         if (popUp_CrossPromotion_Normal == null)
         {
-            // GameObject.Find returns active objects only. A found popup is therefore already
-            // active.
+            // GameObject.Find returns active objects only, so the popup is found once it is shown.
             popUp_CrossPromotion_Normal = GameObject.Find("PopUp_CrossPromotion_Normal");
-            if ( popUp_CrossPromotion_Normal != null)
+        }
+        if ( popUp_CrossPromotion_Normal != null)
+        {
+            if (popUp_CrossPromotion_Normal.activeSelf)
             {
-                if (popUp_CrossPromotion_Normal.activeSelf)
-                {
-                    popUp_CrossPromotion_Normal.SetActive(false);
-                    return;
-                }
-            }                
+                popUp_CrossPromotion_Normal.SetActive(false);
+                return;
+            }
         }
 
         if (Main.Instance.main_RewardGold.gameObject.activeSelf)

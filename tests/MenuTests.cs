@@ -220,10 +220,13 @@ public class MenuTests : GameTest
     [Fact]
     public void BackKeyClosesPopupsThenTogglesExit()
     {
-        Click("PopUp_CrossPromotion_Normal.Show");
-        Player.Key(KeyCode.Escape);
-        Assert.False(Singleton<CrosspromotionManager>.Instance.PopUp_CrossPromotion_Normal.gameObject.activeSelf);
-        Assert.False(Singleton<BackButtonManager>.Instance.main_Exit_Panel.gameObject.activeSelf);
+        for (int i = 0; i < 2; i++)
+        {
+            Click("PopUp_CrossPromotion_Normal.Show");
+            Player.Key(KeyCode.Escape);
+            Assert.False(Singleton<CrosspromotionManager>.Instance.PopUp_CrossPromotion_Normal.gameObject.activeSelf);
+            Assert.False(Singleton<BackButtonManager>.Instance.main_Exit_Panel.gameObject.activeSelf);
+        }
         Click("Button_Rank.Click_Button");
         Click("Button_FreeGold.Click_Button");
         Player.Key(KeyCode.Escape);
