@@ -61,7 +61,7 @@ public class ComboManager : MonoBehaviour {
                 foreach(GameObject img in ComboImgs) {
                     img.SetActive(false);
                 }
-            });
+            }).AddTo(this);
         print("AddCombo / comboCount = " + this.comboCount);
     }
 

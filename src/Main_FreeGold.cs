@@ -37,12 +37,14 @@ public class Main_FreeGold : MonoBehaviour
 	}
 
     /// <summary>
-    /// Stops the free-coin countdown while hidden; OnEnable rebuilds it.
+    /// Stops both countdowns while hidden; OnEnable rebuilds them.
     /// </summary>
     public void OnDisable()
     {
         freeCoinTimer.Dispose();
         freeCoinTimer = Disposable.Empty;
+        freeAdsTimer.Dispose();
+        freeAdsTimer = Disposable.Empty;
     }
 
     public void Show()

@@ -72,7 +72,7 @@ public class SpringiTween : MonoBehaviour
 
             beforeAcc = currentAcc;
             beforePos = this.transform.position;
-        });
+        }).AddTo(this);
     }
 
 

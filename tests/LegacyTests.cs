@@ -132,6 +132,8 @@ public class LegacyTests : GameTest
         Assert.NotEqual(0.26f, spring.transform.localScale.x);
         Player.Wait(1.2f);
         Assert.Equal(0.26f, spring.transform.localScale.x, 3);
+        Object.Destroy(spring.gameObject);
+        Player.Wait(0.1f);
     }
 
     // Job 28: distance labels, page toggles and the small indicators.

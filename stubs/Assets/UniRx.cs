@@ -1,5 +1,6 @@
 // Stand-in for UniRx: frame, interval and timer streams driven by the engine stand-in's frame
-// loop (game time), value-change polling, ReactiveProperty, and web loads answered on the loop.
+// loop (game time), value-change polling, ReactiveProperty, web loads answered on the loop, and
+// AddTo, which disposes a subscription when its component's object is destroyed.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -98,6 +99,22 @@ namespace UniRx
     {
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) => source.Subscribe(new Observer<T>(onNext, null));
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError) => source.Subscribe(new Observer<T>(onNext, onError));
+    }
+
+    public static class DisposableExtensions
+    {
+        public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
+        {
+            var trigger = component.gameObject.GetComponent<DisposeOnDestroy>() ?? component.gameObject.AddComponent<DisposeOnDestroy>();
+            trigger.disposables.Add(disposable);
+            return disposable;
+        }
+    }
+
+    public class DisposeOnDestroy : MonoBehaviour
+    {
+        internal readonly List<IDisposable> disposables = new List<IDisposable>();
+        void OnDestroy() => disposables.ForEach(d => d.Dispose());
     }
 
     public class ReactiveProperty<T> : IObservable<T>

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour,
 // MonoBehaviour and Transform, with Unity's messages (Awake, OnEnable, Start, Update, FixedUpdate,
-// OnDisable, OnDestroy) found by name, and Unity's rule that a destroyed Object equals null.
+// OnDisable, OnDestroy) found by name, and Unity's rules that a destroyed Object equals null and
+// that a destroyed component's transform throws.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,6 +45,11 @@ namespace UnityEngine
         }
         public static Object FindObjectOfType(Type t) => Engine.FindActive(t);
         public static T FindObjectOfType<T>() where T : Object => (T)Engine.FindActive(typeof(T));
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public sealed class GameObject : Object
@@ -97,7 +103,7 @@ namespace UnityEngine
     {
         internal GameObject go;
         public GameObject gameObject => go;
-        public Transform transform => go.transform;
+        public Transform transform => destroyed ? throw new MissingReferenceException("The " + GetType().Name + " has been destroyed.") : go.transform;
         public string tag { get => go.tag; set => go.tag = value; }
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
