@@ -115,7 +115,7 @@ public class AdmobManager : Singleton<AdmobManager>
     }
 
     /// <summary>
-    /// Each call replaces bannerView without destroying the earlier one. Callers rely on
+    /// Each call destroys the earlier bannerView and makes a new one. Callers rely on
     /// AdsMediation.IsRequestBanner to request only once per enable.
     /// </summary>
     public void RequestBanner()
@@ -135,11 +135,14 @@ public class AdmobManager : Singleton<AdmobManager>
             theBannerID = "YOUR_ADMOB_BANNER_ID_IOS";
         }
 
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         bannerView = new BannerView(theBannerID, AdSize.SmartBanner, AdPosition.Bottom);
         bannerView.OnAdLoaded += HandleAdLoaded;
         bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
-        // HandleAdOpened is attached to OnAdLoaded here, so it runs on every banner load.
-        bannerView.OnAdLoaded += HandleAdOpened;
+        bannerView.OnAdOpening += HandleAdOpened;
         bannerView.OnAdClosed += HandleAdClosed;
         bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
 
@@ -147,8 +150,8 @@ public class AdmobManager : Singleton<AdmobManager>
     }
 
     /// <summary>
-    /// Makes a new interstitial on each call. AdsMediation calls this only when the current one is
-    /// null or not loaded.
+    /// Destroys the earlier interstitial and makes a new one on each call. AdsMediation calls this
+    /// only when the current one is null or not loaded.
     /// </summary>
     public void RequestInterstitial()
     {
@@ -167,6 +170,10 @@ public class AdmobManager : Singleton<AdmobManager>
             theInterstitialID = "YOUR_ADMOB_INTERSTITIAL_ID_IOS";
         }
 
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(theInterstitialID);
         interstitial.OnAdLoaded += HandleInterstitialLoaded;
         interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
