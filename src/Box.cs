@@ -262,6 +262,7 @@ public class Box : MonoBehaviour
             else if (CurrentType == Type.Honey)
 			{
 				Count--;
+				SetCount();
 				if (Count <= 0)
 				{
 					IsCheck = true;

@@ -24,6 +24,7 @@ public class Button_CrossPromotion : MonoBehaviour
     public void Show()
     {
         crossPromotionImage.color = new Color(1f, 1f, 1f, 0f);
+        isLoaded = false;
 
         if (Singleton<CrosspromotionManager>.Instance.crossPromotionData != null &&
             Singleton<CrosspromotionManager>.Instance.crossPromotionData.CrosspromotionDataList != null &&

@@ -59,6 +59,7 @@ public class InputField_SetNickName : MonoBehaviour {
 
 			InstantDeviceID.Instance.SetNickName( sentNickName );
 		} else if( rCode == ResponseCode.Fail ) {
+			GetComponent< InputField >().text = InstantDeviceID.Instance.GetNickName();
 		}
 	}
 

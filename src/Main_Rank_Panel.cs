@@ -108,7 +108,7 @@ public class Main_Rank_Panel : MonoBehaviour {
             Main.Instance.button_Rank.OnEnable();
 
             ScrollView_Rank.Awake_Force();
-            ScrollView_Rank.gameObject.SetActive(true);
+            ScrollView_Rank.gameObject.SetActive(TopRank.activeSelf);
 
             SetList_Rank();
         }
@@ -163,7 +163,7 @@ public class Main_Rank_Panel : MonoBehaviour {
             RES_GetHallofFame rData = JsonReader.Deserialize<RES_GetHallofFame>(rDataStr);
 
             ScrollView_Fame.Awake_Force();
-            ScrollView_Fame.gameObject.SetActive(true);
+            ScrollView_Fame.gameObject.SetActive(HallofFrame.activeSelf);
 
             SetList_Frame(rData);
         }
