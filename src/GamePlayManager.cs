@@ -449,7 +449,8 @@ public class GamePlayManager : MonoBehaviour
         }
 
         isShootComplete = true;
-        // Every ball may already be back from the final wait, with no ReturnBall left to end the turn.
+        // Every ball may already be back from the final wait, with no ReturnBall left to end the
+        // turn.
         if (BallMovingPos.childCount <= 0)
         {
             EndTurn();
