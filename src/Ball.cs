@@ -70,10 +70,10 @@ public class Ball : MonoBehaviour
                 {
                     for (int i = 0; i < myCastHit.Length; i++)
                     {
-                        bool ckeckHit = false;
+                        bool checkHit = false;
                         if (myCastHit[i].collider.gameObject.tag.Equals("Wall"))
                         {
-                            ckeckHit = true;
+                            checkHit = true;
                         }
                         else if (myCastHit[i].collider.gameObject.tag.Equals("Box"))
                         {
@@ -82,13 +82,13 @@ public class Ball : MonoBehaviour
                             // Check() called, even those it passes through.
                             if (box.CurrentType == Box.Type.Block || box.CurrentType == Box.Type.Honey)
                             {
-                                ckeckHit = true;
+                                checkHit = true;
                             }
 
                             myCastHit[i].collider.gameObject.GetComponent<Box>().Check();
                         }
 
-                        if (ckeckHit)
+                        if (checkHit)
                         {
                             // Moves the ball up to the hit point less its radius so it touches the
                             // surface without sinking in.

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public class GameLocalDataManager : MonoBehaviour {
 
     ObscuredInt coin = 0;
-    bool isChaged = false;
+    bool isChanged = false;
 
     public void LoadLocalData() {
         coin = Singleton<LocalDataManager>.Instance.GetCoin();
@@ -20,15 +20,15 @@ public class GameLocalDataManager : MonoBehaviour {
     /// Writes only after AddCoin has changed the coin count since the last save.
     /// </summary>
     public void SaveLocalData() {
-        if(isChaged) {
-            isChaged = false;
+        if(isChanged) {
+            isChanged = false;
             Singleton<LocalDataManager>.Instance.SetCoin(coin);
         }
     }
 
     public void AddCoin() {
         coin++;
-        isChaged = true;
+        isChanged = true;
     }
     /// <summary>
     /// The NoData marker is what LoadGameDatas reads as no saved game.

@@ -147,21 +147,21 @@ public class GameStartManager : Singleton<GameStartManager> {
 		// Probes 0.8 units along dir. On hitting a Wall, Mob or OtherPlayer, the normal component
 		// is removed so the shot slides along the surface. For example, dir (1,0,1) against normal
 		// (-1,0,0) gives (0,0,1).
-		Vector3 refection = dir;
+		Vector3 reflection = dir;
 
 		RaycastHit[] hits = Physics.RaycastAll( src, dir, 0.8f );
 		if( null != hits && 0 < hits.Length ) {
 			for( int i = 0; i < hits.Length; i++ ) {
 				if( hits[ i ].collider.gameObject.tag.Equals( "Wall" ) || hits[ i ].collider.gameObject.tag.Equals( "Mob" ) || hits[ i ].collider.gameObject.tag.Equals( "OtherPlayer" ) ) {
-					refection = dir - hits[ i ].normal * Vector3.Dot( dir, hits[ i ].normal );
+					reflection = dir - hits[ i ].normal * Vector3.Dot( dir, hits[ i ].normal );
 
 					// If the slid direction is also blocked within 0.8 units, zero is returned,
 					// meaning no usable direction.
-					RaycastHit[] hits2 = Physics.RaycastAll( src, refection, 0.8f );
+					RaycastHit[] hits2 = Physics.RaycastAll( src, reflection, 0.8f );
 					if( null != hits2 && 0 < hits2.Length ) {
 						for( int j = 0; j < hits2.Length; j++ ) {
 							if( hits2[ j ].collider.gameObject.tag.Equals( "Wall" ) || hits2[ j ].collider.gameObject.tag.Equals( "Mob" ) || hits2[ j ].collider.gameObject.tag.Equals( "OtherPlayer" ) ) {
-								refection = Vector3.zero;
+								reflection = Vector3.zero;
 								break;
 							}
 						}
@@ -173,7 +173,7 @@ public class GameStartManager : Singleton<GameStartManager> {
 			}
 		}
 
-		return refection;
+		return reflection;
 	}
 
 	public Vector3 GetRandomPosition() {

@@ -71,12 +71,12 @@ public class InputField_SetNickName : MonoBehaviour {
 		bool isCheck = true;
 
 		Regex regex = new Regex( "[a-zA-Z]" );
-		bool regex1 = regex.IsMatch( letter );
+		bool isLetter = regex.IsMatch( letter );
 
 		Regex regex2 = new Regex( "[0-9]" );
-		bool regex3 = regex2.IsMatch( letter );
+		bool isDigit = regex2.IsMatch( letter );
 
-		if( regex1 == false && regex3 == false ) {
+		if( isLetter == false && isDigit == false ) {
 			isCheck = false;
 		}
 
