@@ -37,7 +37,7 @@ public class StaticSet : Singleton<StaticSet>
     void Awake()
     {
        // The ObscuredInt is cast to int so it compares as a plain number.
-       if ((int)Singleton<AppSwitch>.Instance.AppID == 39)
+       if ((int)Singleton<AppSwitch>.Instance.AppID == (int)AppSwitch.AppIDType.MiniGame_20_Android)
        {
             AppVersion = "1.0.0";
             AppVersionCode = 100;
@@ -56,7 +56,7 @@ public class StaticSet : Singleton<StaticSet>
             RewardedCrosspromotionDataVersion = 1;
 
         }
-        else if ((int)Singleton<AppSwitch>.Instance.AppID == 40)
+        else if ((int)Singleton<AppSwitch>.Instance.AppID == (int)AppSwitch.AppIDType.MiniGame_20_iOS)
         {
             AppVersion = "1.0.0";
             AppVersionCode = 100;
