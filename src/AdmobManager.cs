@@ -55,7 +55,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
         str = str + "_" + Singleton<AppSwitch>.Instance.AppID.ToString();
 
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("GetSuperSonicUserID() / " + str);
         }
@@ -120,7 +120,7 @@ public class AdmobManager : Singleton<AdmobManager>
     /// </summary>
     public void RequestBanner()
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("RequestBanner()");
         }
@@ -155,7 +155,7 @@ public class AdmobManager : Singleton<AdmobManager>
     /// </summary>
     public void RequestInterstitial()
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("RequestInterstitial()");
         }
@@ -214,7 +214,7 @@ public class AdmobManager : Singleton<AdmobManager>
             showInterstitialSelectCount = UnityEngine.Random.Range(json.min, json.max + 1);
         }
 
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("showInterstitialCount = " + showInterstitialCount);
             print("showInterstitialSelectCount = " + showInterstitialSelectCount);
@@ -234,7 +234,7 @@ public class AdmobManager : Singleton<AdmobManager>
             }
             else
             {
-                if ((bool)Singleton<StaticSet>.Instance.IsLog)
+                if (Singleton<StaticSet>.Instance.IsLog)
                 {
                     print("Interstitial is not ready yet.");
                 }
@@ -248,7 +248,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleAdLoaded(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleAdLoaded event received.");
         }
@@ -256,7 +256,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleFailedToReceiveAd event received with message: " + args.Message);
         }
@@ -267,7 +267,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleAdOpened(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleAdOpened event received");
         }
@@ -275,7 +275,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     void HandleAdClosing(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleAdClosing event received");
         }
@@ -283,7 +283,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleAdClosed(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleAdClosed event received");
         }
@@ -291,7 +291,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleAdLeftApplication(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleAdLeftApplication event received");
         }
@@ -311,7 +311,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleInterstitialLoaded(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleInterstitialLoaded event received.");
         }
@@ -320,7 +320,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
         }
@@ -329,7 +329,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleInterstitialOpened(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleInterstitialOpened event received");
         }
@@ -337,7 +337,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     void HandleInterstitialClosing(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleInterstitialClosing event received");
         }
@@ -345,7 +345,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleInterstitialClosed event received");
         }
@@ -353,7 +353,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleInterstitialLeftApplication event received");
         }
@@ -364,7 +364,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleRewardBasedVideoLoaded event received.");
         }
@@ -372,7 +372,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleRewardBasedVideoStarted(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleRewardBasedVideoStarted event received");
         }
@@ -380,7 +380,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleRewardBasedVideoClosed event received");
         }
@@ -390,7 +390,7 @@ public class AdmobManager : Singleton<AdmobManager>
     {
         string type = args.Type;
         double amount = args.Amount;
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " " + type);
         }
@@ -398,7 +398,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
         {
             print("HandleRewardBasedVideoLeftApplication event received");
         }

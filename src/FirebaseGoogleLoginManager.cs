@@ -43,7 +43,7 @@ public class FirebaseGoogleLoginManager : Singleton<FirebaseGoogleLoginManager>
         // The session type is set to "Google" only on success. Failure changes nothing.
         Social.localUser.Authenticate(success =>
         {
-            if ((bool)Singleton<StaticSet>.Instance.IsLog)
+            if (Singleton<StaticSet>.Instance.IsLog)
             {
                 print("GooglePlayServiceManager / Login / " + success);
             }

@@ -66,7 +66,7 @@ public class Result_Panel : MonoBehaviour
     public void SetInfo()
     {
         // Best score is stored before the texts are filled, so text_Best reads the updated value.
-        Singleton<LocalDataManager>.Instance.SetBestScore((int)Singleton<GameScoreManager>.Instance.currentScore);
+        Singleton<LocalDataManager>.Instance.SetBestScore(Singleton<GameScoreManager>.Instance.currentScore);
 
         text_Score.text = Singleton<GameScoreManager>.Instance.currentScore.ToString();
         text_Best.GetComponent<LocalizationItem>().SetText(Singleton<LocalDataManager>.Instance.GetBestScore());
@@ -370,7 +370,7 @@ public class Result_Panel : MonoBehaviour
     /// </summary>
     public void Click_Retry_Complete()
     {
-        if ((bool)Singleton<StaticSet>.Instance.IsLog)
+        if (Singleton<StaticSet>.Instance.IsLog)
             print("Click_Retry_Complete ()");
 
         IsRetry = 2;

@@ -16,7 +16,7 @@ public class ScreenShot : MonoBehaviour
 
         CreateBy.Text = "Created by " + InstantDeviceID.Instance.GetNickName();
         // The current score is cast to int before display.
-        Label_Top_2.SetText((int)GameScoreManager.Instance.currentScore);
+        Label_Top_2.SetText(GameScoreManager.Instance.currentScore);
 
         // Rebuilds every text mesh after the strings change.
         RefreshText();

@@ -37,16 +37,16 @@ public class Share_PanelPopUp : MonoBehaviour
     public void ShareImage_Facebook()
     {
         FirebaseAnalyticsManager.Instance.LogEvent("ShareImage_Facebook");
-        shareUrl = (string)StaticSet.Instance.OpenURLStore;
-        shareText = (string)StaticSet.Instance.AppName;
+        shareUrl = StaticSet.Instance.OpenURLStore;
+        shareText = StaticSet.Instance.AppName;
         ShareStart();
     }
 
     public void Click_Share()
     {
         gameObject.SetActive(true);
-        shareUrl = (string)StaticSet.Instance.OpenURLStoreForShare;
-        shareText = (string)StaticSet.Instance.AppName;
+        shareUrl = StaticSet.Instance.OpenURLStoreForShare;
+        shareText = StaticSet.Instance.AppName;
         ShareStart();
     }
 
