@@ -48,7 +48,7 @@ public class GamePlayManager : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < BallStartPos.childCount; i--, i++)
+        for (int i = 0; i < BallStartPos.childCount; i++)
         {
             var ballTemp = BallStartPos.GetChild(i);
             ballTemp.GetComponent<Ball>().Stop();
@@ -57,6 +57,7 @@ public class GamePlayManager : MonoBehaviour
                 PoolManager.Pools["GamePlayPoolManager"].Despawn(ballTemp);
             }
             ballTemp.SetParent(null);
+            i--;
         }
 
         boxList.Clear();
@@ -93,7 +94,7 @@ public class GamePlayManager : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < BallStartPos.childCount; i--, i++)
+        for (int i = 0; i < BallStartPos.childCount; i++)
         {
             var ballTemp = BallStartPos.GetChild(i);
             ballTemp.GetComponent<Ball>().Stop();
@@ -102,6 +103,7 @@ public class GamePlayManager : MonoBehaviour
                 PoolManager.Pools["GamePlayPoolManager"].Despawn(ballTemp);
             }
             ballTemp.SetParent(null);
+            i--;
         }
 
         // IsRetry 2 is consumed here by setting it to 3, so this resume branch runs once. For
@@ -121,7 +123,7 @@ public class GamePlayManager : MonoBehaviour
             CurrentMakeLine = Main.Instance.result_Panel.SaveMakeLine-1;
             Singleton<GameScoreManager>.Instance.currentScore = CurrentMakeLine-1;
             Singleton<GameScoreManager>.Instance.SetText();
-            for (int i = 0; i < Singleton<GameScoreManager>.Instance.currentScore + 0; i++)
+            for (int i = 0; i < Singleton<GameScoreManager>.Instance.currentScore; i++)
             {
                 MakeBall();
             }
