@@ -13,7 +13,7 @@ public class LegacyTests : GameTest
 {
     static T Find<T>() where T : Component => Object.FindObjectOfType<T>();
 
-    // Job 24: combos count inside the window read from the balance data, then reset.
+    // Combos count inside the window read from the balance data, then reset.
     [Fact]
     public void ComboCountsInsideItsWindow()
     {
@@ -34,7 +34,7 @@ public class LegacyTests : GameTest
         Assert.All(combo.ComboImgs, i => Assert.False(i.activeSelf));
     }
 
-    // Job 25: a press fires for two seconds and locks the button until its five-second fill ends.
+    // A press fires for two seconds and locks the button until its five-second fill ends.
     [Fact]
     public void CoolDownButtons()
     {
@@ -58,7 +58,7 @@ public class LegacyTests : GameTest
         Assert.False(dash.isRun);
     }
 
-    // Job 26: rows with blocks lift the camera; the follow helpers move toward their targets.
+    // Rows with blocks lift the camera; the follow helpers move toward their targets.
     [Fact]
     public void CameraHelpers()
     {
@@ -92,7 +92,7 @@ public class LegacyTests : GameTest
         Assert.Equal(up.Gameplay_3D, up.Camera_0.parent);
     }
 
-    // Job 27: effects appear where they are asked for and go back to their pools on time.
+    // Effects appear where they are asked for and go back to their pools on time.
     [Fact]
     public void EffectsReturnToTheirPools()
     {
@@ -136,7 +136,7 @@ public class LegacyTests : GameTest
         Player.Wait(0.1f);
     }
 
-    // Job 28: distance labels, page toggles and the small indicators.
+    // Distance labels, page toggles and the small indicators.
     [Fact]
     public void MarkersAndIndicators()
     {
@@ -171,7 +171,7 @@ public class LegacyTests : GameTest
         Assert.True(!Play.inGameLvUp.LvUp.activeSelf && Play.inGameLvUp.Exp.activeSelf);
     }
 
-    // Job 29: map patterns, spawn points, colours and the aim and position helpers.
+    // Map patterns, spawn points, colours and the aim and position helpers.
     [Fact]
     public void MapAndSpawnHelpers()
     {
@@ -193,7 +193,7 @@ public class LegacyTests : GameTest
         Assert.InRange(Math.Abs(random.x) + Math.Abs(random.z), 0, 6.01f);
     }
 
-    // Job 30: each balance key's table, null when the key is missing.
+    // Each balance key's table, null when the key is missing.
     [Fact]
     public void BalanceGetters()
     {
@@ -212,7 +212,7 @@ public class LegacyTests : GameTest
         Assert.Equal(3, data.GetPlayerCount().AI);
     }
 
-    // Job 31: the ghost play answer drops the player's own name and shows the loading view.
+    // The ghost play answer drops the player's own name and shows the loading view.
     [Fact]
     public void GhostPlayAnswerDropsOwnName()
     {
@@ -225,7 +225,7 @@ public class LegacyTests : GameTest
         Assert.Equal("Me", users.name_4.text);
     }
 
-    // Job 32: the small state holders.
+    // The small state holders.
     [Fact]
     public void StateHolders()
     {

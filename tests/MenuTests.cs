@@ -7,7 +7,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    // Job 9: the shop lists one item per image, buys with coins at its itemBuy price and wears it;
+    // The shop lists one item per image, buys with coins at its itemBuy price and wears it;
     // with too few coins nothing changes.
     [Fact]
     public void ShopBuysAndWearsABall()
@@ -33,7 +33,7 @@ public class MenuTests : GameTest
         Assert.Equal(5, Main.main_Shop_Panel.ScrollContent.Cast<Transform>().Count(t => t.gameObject.activeSelf));
     }
 
-    // Job 10: the character panel shows a character's stats, buys it and wears it; the item slots
+    // The character panel shows a character's stats, buys it and wears it; the item slots
     // buy and wear their character or flag.
     [Fact]
     public void CharactersAndItemSlots()
@@ -62,7 +62,7 @@ public class MenuTests : GameTest
         Assert.Equal(100, Local.GetCoin());
     }
 
-    // Job 11: free gold pays and starts its cool-down; video gold pays after a watched video.
+    // Free gold pays and starts its cool-down; video gold pays after a watched video.
     [Fact]
     public void FreeGoldAndVideoGold()
     {
@@ -81,7 +81,7 @@ public class MenuTests : GameTest
         Assert.Equal("3", Main.adsTickManager.GetData("CurrentOneTickCount"));
     }
 
-    // Job 12: once the balance turns ads on, AdsMediation requests the AdMob banner and
+    // Once the balance turns ads on, AdsMediation requests the AdMob banner and
     // interstitial; the Android bridge and the debug options reach their managers.
     [Fact]
     public void AdsAreRequestedAndShown()
@@ -104,7 +104,7 @@ public class MenuTests : GameTest
         Assert.True(Singleton<UnityAdsManager>.Instance.IsAvailable());
     }
 
-    // Job 13: the rank panel shows the cached answer; SetMyRank changes the player's row.
+    // The rank panel shows the cached answer; SetMyRank changes the player's row.
     [Fact]
     public void RankingFromTheCachedAnswer()
     {
@@ -122,7 +122,7 @@ public class MenuTests : GameTest
         Assert.Equal(2, Main.main_Rank_Panel.ScrollView_Rank.GetComponentsInChildren().Count());
     }
 
-    // Job 14: a typed nickname is checked and registered with the game server, then stored.
+    // A typed nickname is checked and registered with the game server, then stored.
     [Fact]
     public void NicknameIsRegistered()
     {
@@ -140,7 +140,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("IsButton_NickName"));
     }
 
-    // Job 15: the switches are kept, the settings panel shows them, and sounds obey them.
+    // The switches are kept, the settings panel shows them, and sounds obey them.
     [Fact]
     public void SoundAndMusicSwitches()
     {
@@ -169,7 +169,7 @@ public class MenuTests : GameTest
         Assert.True(sources[0].isPlaying);
     }
 
-    // Job 16: the rating prompt keeps the rating; the rate, help and store links open.
+    // The rating prompt keeps the rating; the rate, help and store links open.
     [Fact]
     public void RatingPromptAndLinks()
     {
@@ -190,7 +190,7 @@ public class MenuTests : GameTest
         Assert.Equal("market://details?id=com.example.mg020", Application.lastURL);
     }
 
-    // Job 17: a new best score opens the share popup; the screenshot caption names the player and the score.
+    // A new best score opens the share popup; the screenshot caption names the player and the score.
     [Fact]
     public void SharePopupAndScreenshotCaption()
     {
@@ -216,7 +216,7 @@ public class MenuTests : GameTest
         Assert.Equal("12", Main.screenShot.Label_Top_2.GetComponent<Text>().text);
     }
 
-    // Job 18: the back key closes the top popup, else toggles the exit panel; Exit quits.
+    // The back key closes the top popup, else toggles the exit panel; Exit quits.
     [Fact]
     public void BackKeyClosesPopupsThenTogglesExit()
     {

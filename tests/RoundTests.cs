@@ -5,7 +5,7 @@ using Xunit;
 
 public class RoundTests : GameTest
 {
-    // Job 4: the turn is saved; going home and starting again restores blocks, balls, score and honey.
+    // The turn is saved; going home and starting again restores blocks, balls, score and honey.
     [Fact]
     public void ARoundIsSavedAndResumed()
     {
@@ -34,7 +34,7 @@ public class RoundTests : GameTest
         Assert.Equal(GameTimelineManager.GamePlayState.ReadyShoot, State);
     }
 
-    // Job 5: after a game over, a watched video restarts from the saved line, once per cycle.
+    // After a game over, a watched video restarts from the saved line, once per cycle.
     [Fact]
     public void RetryThroughARewardedVideoOncePerCycle()
     {
@@ -62,7 +62,7 @@ public class RoundTests : GameTest
         Assert.False(Main.result_Panel.Button_Retry.activeSelf);
     }
 
-    // Job 6: the pause panel opens only while aiming and stops time; Game_Pause leaves the round
+    // The pause panel opens only while aiming and stops time; Game_Pause leaves the round
     // behind the menu and Resume brings it back with touch on.
     [Fact]
     public void PauseWhileAimingAndResume()
@@ -94,7 +94,7 @@ public class RoundTests : GameTest
         Assert.Equal("ok", Player.Drag(0, 0, 0, -1));
     }
 
-    // Job 7: the speed-up button appears once the wait time has passed in a turn, and the time
+    // The speed-up button appears once the wait time has passed in a turn, and the time
     // scale goes back to 1 with the next line.
     [Fact]
     public void SpeedUpDuringALongTurn()
@@ -112,7 +112,7 @@ public class RoundTests : GameTest
         Assert.Equal(1, Time.timeScale);
     }
 
-    // Job 8: the first shot of the first game shows the second tutorial screen, the next one clears it.
+    // The first shot of the first game shows the second tutorial screen, the next one clears it.
     [Fact]
     public void TutorialScreensOnTheFirstTwoShots()
     {

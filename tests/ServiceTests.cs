@@ -5,7 +5,7 @@ using Xunit;
 
 public class ServiceTests : GameTest
 {
-    // Job 19: a newer version on the server opens the optional update panel once a day; a forced
+    // A newer version on the server opens the optional update panel once a day; a forced
     // one opens the panel that only leads to the store.
     [Fact]
     public void VersionCheckOpensTheUpdatePanels()
@@ -35,7 +35,7 @@ public class ServiceTests : GameTest
         }
     }
 
-    // Job 20: promotion data is kept across starts; its image is downloaded once into the data
+    // Promotion data is kept across starts; its image is downloaded once into the data
     // folder and shown, and the button opens the store.
     [Fact]
     public void CrossPromotionIsKeptAndShown()
@@ -62,7 +62,7 @@ public class ServiceTests : GameTest
         Assert.Equal("market://details?id=other", Application.lastURL);
     }
 
-    // Job 21: an unreachable server shows NetworkLost and keeps the request; the retry sends it again.
+    // An unreachable server shows NetworkLost and keeps the request; the retry sends it again.
     [Fact]
     public async System.Threading.Tasks.Task NetworkErrorAndRetry()
     {
@@ -90,7 +90,7 @@ public class ServiceTests : GameTest
         Assert.Equal(name, Singleton<InstantDeviceID>.Instance.GetNickName());
     }
 
-    // Job 22: sign-in keeps a Google session and logs in to the server; signing in again finds the
+    // Sign-in keeps a Google session and logs in to the server; signing in again finds the
     // user and runs the start-up check again.
     [Fact]
     public void GoogleSignInAndSession()

@@ -6,7 +6,7 @@ using Xunit;
 
 public class StartAndPlayTests : GameTest
 {
-    // Job 1: Title leads to GameStart, then Main; the menu shows the saved gold and best score,
+    // Title leads to GameStart, then Main; the menu shows the saved gold and best score,
     // and the version check has been answered.
     [Fact]
     public void StartUpShowsTheMenuWithSavedGoldAndBest()
@@ -27,7 +27,7 @@ public class StartAndPlayTests : GameTest
         Assert.False(ES2.Exists("NetworkData_39.es?tag=Request"));
     }
 
-    // Job 2: a round starts with one ball and one line; a shot at a block lowers it, the ball
+    // A round starts with one ball and one line; a shot at a block lowers it, the ball
     // comes back and the rows move down with a new line.
     [Fact]
     public void AShotHitsABlockAndTheRowsMoveDown()
@@ -51,7 +51,7 @@ public class StartAndPlayTests : GameTest
         Assert.NotEqual("", Singleton<GameScoreManager>.Instance.Var_MinSpin.text);
     }
 
-    // Job 2: a ball added while others still wait to launch is not launched again, and the turn
+    // A ball added while others still wait to launch is not launched again, and the turn
     // ends even when every ball is back before the last wait is over.
     [Fact]
     public void ABallAddedDuringTheLaunchesAndAnEarlyReturnEndTheTurnOnce()
@@ -70,7 +70,7 @@ public class StartAndPlayTests : GameTest
         Assert.Equal(0, Manager.BallMovingPos.childCount);
     }
 
-    // Job 3: rows reach the game-over line; the result panel shows the round and its honey flies
+    // Rows reach the game-over line; the result panel shows the round and its honey flies
     // into the jar; Click_Main returns to the menu, and Click_Main_ResetGameSaveData drops the round.
     [Fact]
     public void RowsReachingTheLineEndTheRoundAndTheResultLeadsBack()

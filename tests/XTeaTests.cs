@@ -6,7 +6,7 @@ using Xunit;
 
 public class XTeaTests
 {
-    // Job 23: a string and a byte buffer go through encryption and back unchanged.
+    // A string and a byte buffer go through encryption and back unchanged.
     [Fact]
     public void StringAndBinaryRoundTrip()
     {
